@@ -149,7 +149,8 @@ public class GameTests
         tiles[17] = tiles[21];
         tiles[9] = tiles[19];
         tiles[0] = tiles[20];
-        Play("d", "d");
+        tiles[8] = tiles[20];
+        Play("s", "d", "d");
         Assert.Equal(18, game.player.GetTilePosition());
         Play("wait 2.8", "a", "s");
         Assert.Equal(18, game.player.GetTilePosition());

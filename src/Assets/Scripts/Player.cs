@@ -40,7 +40,7 @@ public class Player : MonoBehaviour
             }
             else if (Input.GetKeyDown(KeyCode.S))
             {
-                if (position + 9 <= 44 && gameManager.CheckValidMove(position + 9))
+                if (position >= 0 && position + 9 <= 44 && gameManager.CheckValidMove(position + 9))
                 {
                     position += 9;
                     mooved = true;
