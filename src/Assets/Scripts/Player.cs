@@ -4,7 +4,7 @@ public class Player : MonoBehaviour
 {
     [SerializeField]
     public bool movable = false;
-    private bool mooved = false;
+    private bool moved = false;
     [SerializeField]
     private int position = -1;
     public GameManager gameManager;
@@ -34,7 +34,7 @@ public class Player : MonoBehaviour
                 if (position - 9 >= 0 && gameManager.CheckValidMove(position - 9))
                 {
                     position -= 9;
-                    mooved = true;
+                    moved = true;
                     movable = false;
                 }
             }
@@ -43,7 +43,7 @@ public class Player : MonoBehaviour
                 if (position >= 0 && position + 9 <= 44 && gameManager.CheckValidMove(position + 9))
                 {
                     position += 9;
-                    mooved = true;
+                    moved = true;
                     movable = false;
                 }
             }
@@ -53,7 +53,7 @@ public class Player : MonoBehaviour
                 if (position - 1 >= 0 && (position - 1) % 9 != 8 && gameManager.CheckValidMove(position - 1))
                 {
                     position--;
-                    mooved = true;
+                    moved = true;
                     movable = false;
                 }
             }
@@ -62,19 +62,19 @@ public class Player : MonoBehaviour
                 if (position == -1)
                 {
                     position = 18;
-                    mooved = true;
+                    moved = true;
                     movable = false;
                 }
                 else if (position == 26)
                 {
                     position = 100;
                     movable = false;
-                    mooved = true;
+                    moved = true;
                 }
                 else if (position + 1 <= 44 && (position + 1) % 9 != 0 && gameManager.CheckValidMove(position + 1))
                 {
                     position++;
-                    mooved = true;
+                    moved = true;
                     movable = false;
                 }
             }
@@ -91,27 +91,27 @@ public class Player : MonoBehaviour
         switch (tile)
         {
             case -1:
-                GetComponent<Transform>().transform.position = new Vector2(-8.45f, 0.4f);
+                transform.position = new Vector2(-8.45f, 0.4f);
                 break;
             case 100:
                 this.transform.position = Vector2.MoveTowards(transform.position, new Vector2(8.5f, 0.4f), 50.0f * Time.deltaTime);
-                if (mooved)
+                if (moved)
                 {
                     Instantiate(effect, new Vector2(8.5f, 0.4f), Quaternion.identity);
                     cameraAnimator.SetTrigger("shake");
-                    mooved = false;
+                    moved = false;
                 }
                 break;
             default:
                 int x = tile % 9;
                 int y = tile / 9;
                 this.transform.position = Vector2.MoveTowards(transform.position, new Vector2(1.75f * x - 7f + .05f, y * -1.5f + 3 + .4f), 75.0f * Time.deltaTime);
-                if (mooved)
+                if (moved)
                 {
                     Instantiate(effect, new Vector2(1.75f * x - 7f + .05f, y * -1.5f + 3 + .4f), Quaternion.identity);
                     cameraAnimator.SetTrigger("shake");
 
-                    mooved = false;
+                    moved = false;
                 }
                 break;
         }
@@ -121,6 +121,6 @@ public class Player : MonoBehaviour
     {
         position = -1;
         movable = true;
-        mooved = false;
+        moved = false;
     }
 }
