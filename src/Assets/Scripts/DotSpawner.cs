@@ -28,7 +28,7 @@ public class DotSpawner : MonoBehaviour
 
         //Set information for dot
         dot.GetComponent<Dot>().tile = tile;
-        dot.GetComponent<Transform>().SetParent(gameObject.transform, true);
+        dot.transform.SetParent(gameObject.transform, true);
         dot.GetComponent<Dot>().speed = speed;
     }
 }

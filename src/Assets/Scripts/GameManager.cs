@@ -72,13 +72,13 @@ public class GameManager : MonoBehaviour
         Dot currentHit = rhythmBar.GetComponent<RhythmBar>().CheckDotHit();
         if (currentHit != null)
         {
-            if (levels[currentLevel].GetTileID(player.GetTilePosition()) == currentHit.id && !currentHit.hit && player.GetComponent<Player>().GetTilePosition() != lastPlayerPosition)
+            if (levels[currentLevel].GetTileID(player.GetTilePosition()) == currentHit.id && !currentHit.hit && player.GetTilePosition() != lastPlayerPosition)
             {
-                Debug.Log("Hit tile (" + player.GetComponent<Player>().GetTilePosition() + " != " + currentHit.tile + ")");
+                Debug.Log("Hit tile (" + player.GetTilePosition() + " != " + currentHit.tile + ")");
                 rhythmBar.GetComponent<RhythmBar>().SuccessfulHit(currentHit.color);
                 currentHit.hit = true;
-                lastPlayerPosition = player.GetComponent<Player>().GetTilePosition();
-                player.GetComponent<Player>().movable = true;
+                lastPlayerPosition = player.GetTilePosition();
+                player.movable = true;
                 Destroy(currentHit.gameObject);
             }
             else
@@ -101,7 +101,7 @@ public class GameManager : MonoBehaviour
 
     private void CheckLevelComplete()
     {
-        if(player.GetComponent<Player>().GetTilePosition() == 100 && !loading)
+        if(player.GetTilePosition() == 100 && !loading)
         {
             loading = true;
             Debug.Log("Winner Winner Chicken Dinner");
