@@ -48,7 +48,6 @@ public class GameManager : MonoBehaviour
         {
             //Spawn dot with speed value of 256
             string id = levels[currentLevel].GetSequenceID(sequencePos);
-            Color color = levels[currentLevel].GetSequenceColor(sequencePos);
             int next = levels[currentLevel].GetSequenceTile(sequencePos);
 
             dotSpawner.GetComponent<DotSpawner>().Spawn(id, next, 128.0f*2);
