@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The game's jobs, then the rules they rest on, played through the start's scenes and commands
+// What the game does, then the rules it rests on, played through the start's scenes and commands
 public class GameTests
 {
     public GameTests()
